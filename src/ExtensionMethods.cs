@@ -1,0 +1,11 @@
+/*
+ * Remap maps a value from the range from1..to1 linearly onto from2..to2, as in
+ * localYPos.Remap(1f, -2f, 0f, .8f).
+ */
+public static class ExtensionMethods
+{
+    public static float Remap(this float value, float from1, float to1, float from2, float to2)
+    {
+        return (value - from1) / (to1 - from1) * (to2 - from2) + from2;
+    }
+}
