@@ -1,7 +1,8 @@
-// Each test starts on an empty scene and reads what the game prints.
+// Each test starts on an empty scene, plays the host's part and reads what the game prints.
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -19,5 +20,51 @@ public abstract class HostTest : IDisposable
 
     protected string Printed => output.ToString();
 
+    protected int Count(string text) => Printed.Split(text).Length - 1;
+
     public void Dispose() => Console.SetOut(console);
+
+    /// <summary>What every level holds: a camera showing 10 by 10 units on a 1000 by 1000 screen, the
+    /// canvas, the event system and the SoundManager.</summary>
+    protected static void Level()
+    {
+        Screen.SetResolution(1000, 1000, true);
+        new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" }.transform.position = new Vector3(0, 0, -10);
+        new GameObject("Canvas", typeof(CanvasScaler)).GetComponent<CanvasScaler>().referenceResolution = new Vector2(1000, 1000);
+        new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
+        var sounds = new GameObject("SoundManager", typeof(SoundManager), typeof(AudioSource), typeof(AudioSource));
+        sounds.GetComponent<SoundManager>().efxSources = sounds.GetComponentsInChildren<AudioSource>();
+    }
+
+    protected static GameObject Make(string name, Vector3 position, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.position = position;
+        return go;
+    }
+
+    protected static AudioClip Clip(string name, float seconds = 1) => AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
+
+    /// <summary>The screen point over a world point, with the camera of Level.</summary>
+    protected static Vector2 At(float x, float y) => new Vector2(500 + 100 * x, 500 + 100 * y);
+
+    /// <summary>One frame with a finger at each point, all in one phase.</summary>
+    protected static void Touch(TouchPhase phase, params Vector2[] points)
+    {
+        var touches = new Touch[points.Length];
+        for (int i = 0; i < points.Length; i++) touches[i] = new Touch { fingerId = i, position = points[i], phase = phase };
+        Input.SetTouches(touches);
+        Engine.Frame(1 / 60f);
+    }
+}
+
+/// <summary>Prints the drag and ball messages its object receives.</summary>
+public class Recorder : MonoBehaviour
+{
+    void DragStarted() => print(name + " DragStarted");
+    void IsGettingDragged() => print(name + " IsGettingDragged");
+    void StoppedGettingDragged() => print(name + " StoppedGettingDragged");
+    void DragStopped() => print(name + " DragStopped");
+    void DieAnimation() => print(name + " DieAnimation");
+    void Respawned() => print(name + " Respawned");
 }
