@@ -25,13 +25,14 @@ public abstract class HostTest : IDisposable
     public void Dispose() => Console.SetOut(console);
 
     /// <summary>What every level holds: a camera showing 10 by 10 units on a 1000 by 1000 screen, the
-    /// canvas, the event system and the SoundManager.</summary>
+    /// canvas, the event system, DragObject and the SoundManager.</summary>
     protected static void Level()
     {
         Screen.SetResolution(1000, 1000, true);
         new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" }.transform.position = new Vector3(0, 0, -10);
         new GameObject("Canvas", typeof(CanvasScaler)).GetComponent<CanvasScaler>().referenceResolution = new Vector2(1000, 1000);
         new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
+        new GameObject("DragObject", typeof(DragObject));
         var sounds = new GameObject("SoundManager", typeof(SoundManager), typeof(AudioSource), typeof(AudioSource));
         sounds.GetComponent<SoundManager>().efxSources = sounds.GetComponentsInChildren<AudioSource>();
     }
@@ -40,6 +41,15 @@ public abstract class HostTest : IDisposable
     {
         var go = new GameObject(name, components);
         go.transform.position = position;
+        return go;
+    }
+
+    /// <summary>An object a finger can drag.</summary>
+    protected static GameObject Draggable(string name, Vector3 position, params Type[] components)
+    {
+        GameObject go = Make(name, position, components);
+        go.AddComponent<BoxCollider>();
+        go.tag = "DragObj";
         return go;
     }
 
@@ -55,6 +65,24 @@ public abstract class HostTest : IDisposable
         for (int i = 0; i < points.Length; i++) touches[i] = new Touch { fingerId = i, position = points[i], phase = phase };
         Input.SetTouches(touches);
         Engine.Frame(1 / 60f);
+    }
+
+    /// <summary>A finger goes down on one point and moves to another, and stays there.</summary>
+    protected static void Press(Vector2 from, Vector2 to)
+    {
+        Touch(TouchPhase.Began, from);
+        Touch(TouchPhase.Moved, to);
+    }
+
+    protected static void Hold(Vector2 at, float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds * 60); i++) Touch(TouchPhase.Moved, at);
+    }
+
+    protected static void Drag(Vector2 from, Vector2 to)
+    {
+        Press(from, to);
+        Touch(TouchPhase.Ended, to);
     }
 }
 

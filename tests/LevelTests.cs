@@ -69,7 +69,7 @@ public class LevelTests : HostTest
     public void FingersDragTaggedObjects()
     {
         Level();
-        var dragObject = new GameObject("DragObject", typeof(DragObject)).GetComponent<DragObject>();
+        var dragObject = GameObject.Find("DragObject").GetComponent<DragObject>();
         GameObject a = Make("A", new Vector3(-2, 0, 1), typeof(BoxCollider), typeof(Recorder));
         GameObject b = Make("B", new Vector3(2, 0, 2), typeof(BoxCollider), typeof(Recorder));
         GameObject c = Make("C", new Vector3(0, 3, 0), typeof(BoxCollider), typeof(Recorder));

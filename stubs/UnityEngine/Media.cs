@@ -15,7 +15,7 @@ namespace UnityEngine
     /// <summary>A played clip lasts its length in unscaled time.</summary>
     public class AudioSource : Behaviour
     {
-        float startedAt, pausedAt = -1;
+        float startedAt = float.NegativeInfinity, pausedAt = -1;
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
