@@ -44,6 +44,15 @@ public abstract class HostTest : IDisposable
         return go;
     }
 
+    /// <summary>Made under an inactive rig, its components wake only when the rig is activated.</summary>
+    protected static GameObject Make(GameObject rig, string name, Vector3 position, params Type[] components)
+    {
+        GameObject go = Make(name, position);
+        go.transform.parent = rig.transform;
+        foreach (Type type in components) go.AddComponent(type);
+        return go;
+    }
+
     /// <summary>An object a finger can drag.</summary>
     protected static GameObject Draggable(string name, Vector3 position, params Type[] components)
     {
@@ -77,6 +86,12 @@ public abstract class HostTest : IDisposable
     protected static void Hold(Vector2 at, float seconds)
     {
         for (int i = 0; i < Math.Round(seconds * 60); i++) Touch(TouchPhase.Moved, at);
+    }
+
+    protected static void Click(Vector2 at)
+    {
+        Touch(TouchPhase.Began, at);
+        Touch(TouchPhase.Ended, at);
     }
 
     protected static void Drag(Vector2 from, Vector2 to)
