@@ -62,6 +62,31 @@ public abstract class HostTest : IDisposable
         return go;
     }
 
+    protected static Image Black()
+    {
+        var black = new GameObject("Black", typeof(Image)).GetComponent<Image>();
+        black.color = new Color(0, 0, 0, 0);
+        return black;
+    }
+
+    protected static Collider2D Trigger(string name, string tag = "Untagged")
+    {
+        GameObject trigger = Make(name, new Vector3(9, 9, 0), typeof(BoxCollider2D), typeof(BoxCollider));
+        trigger.tag = tag;
+        return trigger.GetComponent<Collider2D>();
+    }
+
+    protected static BallBehaviour Ball(string name, Vector3 position, params System.Type[] components)
+    {
+        BallBehaviour ball = Make(name, position, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BallBehaviour)).GetComponent<BallBehaviour>();
+        foreach (System.Type type in components) ball.gameObject.AddComponent(type);
+        ball.RB = ball.GetComponent<Rigidbody2D>();
+        ball.RB.velocity = new Vector2(0.1f, 0);
+        ball.spawnTransform = Make("Spawn", new Vector3(-4, 4, 0)).transform;
+        ball.tag = "Speler";
+        return ball;
+    }
+
     protected static AudioClip Clip(string name, float seconds = 1) => AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
 
     /// <summary>The screen point over a world point, with the camera of Level.</summary>

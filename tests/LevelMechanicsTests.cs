@@ -4,31 +4,6 @@ using Xunit;
 
 public class LevelMechanicsTests : HostTest
 {
-    static Image Black()
-    {
-        var black = new GameObject("Black", typeof(Image)).GetComponent<Image>();
-        black.color = new Color(0, 0, 0, 0);
-        return black;
-    }
-
-    static Collider2D Trigger(string name, string tag = "Untagged")
-    {
-        GameObject trigger = Make(name, new Vector3(9, 9, 0), typeof(BoxCollider2D), typeof(BoxCollider));
-        trigger.tag = tag;
-        return trigger.GetComponent<Collider2D>();
-    }
-
-    static BallBehaviour Ball(string name, Vector3 position, params System.Type[] components)
-    {
-        BallBehaviour ball = Make(name, position, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BallBehaviour)).GetComponent<BallBehaviour>();
-        foreach (System.Type type in components) ball.gameObject.AddComponent(type);
-        ball.RB = ball.GetComponent<Rigidbody2D>();
-        ball.RB.velocity = new Vector2(0.1f, 0);
-        ball.spawnTransform = Make("Spawn", new Vector3(-4, 4, 0)).transform;
-        ball.tag = "Speler";
-        return ball;
-    }
-
     [Fact]
     public void VaseLevel()
     {

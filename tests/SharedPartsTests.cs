@@ -35,7 +35,7 @@ public class SharedPartsTests : HostTest
         sounds.PlayBallRespawn();
         Assert.Contains("plays ball death_generic", Printed);
         Assert.Contains("plays ball respawn", Printed);
-        BallBehaviour ball = Ball();
+        BallBehaviour ball = Ball("Ball", new Vector3(1, 1, 0), typeof(Recorder));
         var wall = new Collision2D(Make("Wall", Vector3.zero, typeof(BoxCollider2D)).GetComponent<Collider2D>());
         ball.SendMessage("OnCollisionEnter2D", wall);
         Engine.Play(1f);
@@ -102,32 +102,17 @@ public class SharedPartsTests : HostTest
         Assert.Equal(0.2f, Time.timeScale);
     }
 
-    static BallBehaviour Ball()
-    {
-        BallBehaviour ball = Make("Ball", new Vector3(1, 1, 0), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BallBehaviour), typeof(Recorder)).GetComponent<BallBehaviour>();
-        ball.RB = ball.GetComponent<Rigidbody2D>();
-        ball.spawnTransform = Make("Spawn", new Vector3(0, 4, 0)).transform;
-        return ball;
-    }
-
-    static Collider2D Trigger(string name, string tag = "Untagged")
-    {
-        GameObject trigger = Make(name, new Vector3(9, 9, 0), typeof(BoxCollider2D));
-        trigger.tag = tag;
-        return trigger.GetComponent<Collider2D>();
-    }
-
     [Fact]
     public void BallRespawnsAndEndsTheLevel()
     {
         Level();
-        BallBehaviour ball = Ball();
+        BallBehaviour ball = Ball("Ball", new Vector3(1, 1, 0), typeof(Recorder));
         ball.RB.velocity = new Vector2(3, 0);
         Engine.Play(1f);
         Assert.Equal(new Vector3(1, 1, 0), ball.transform.position);
 
         ball.SendMessage("OnTriggerEnter2D", Trigger("Edge", "Boundary"));
-        Assert.Equal(new Vector3(0, 4, 0), ball.transform.position);
+        Assert.Equal(new Vector3(-4, 4, 0), ball.transform.position);
         Assert.Equal(Vector2.zero, ball.RB.velocity);
         Assert.Contains("Ball Respawned", Printed);
         Assert.Contains("plays ball respawn", Printed);
@@ -140,11 +125,11 @@ public class SharedPartsTests : HostTest
         Engine.Play(0.9f);
         Assert.Equal(new Vector3(2, 2, 0), ball.transform.position);
         Engine.Play(0.2f);
-        Assert.Equal(new Vector3(0, 4, 0), ball.transform.position);
+        Assert.Equal(new Vector3(-4, 4, 0), ball.transform.position);
 
         ball.transform.position = new Vector3(2, 2, 0);
         Engine.Play(0.9f);
-        Assert.Equal(new Vector3(0, 4, 0), ball.transform.position);
+        Assert.Equal(new Vector3(-4, 4, 0), ball.transform.position);
 
         ball.currentLevelId = 2;
         ball.win = Clip("win");
