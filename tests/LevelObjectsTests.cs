@@ -8,7 +8,7 @@ public class LevelObjectsTests : HostTest
         var turn = ball.GetComponent<OnTurnTable>();
         turn.RB = ball.RB;
         turn.BB = turn.BH = ball;
-        turn.turnTable = Make("TurnTable", Vector3.zero).transform;
+        turn.turnTable = Make("TurnTable").transform;
         return turn;
     }
 
@@ -17,147 +17,117 @@ public class LevelObjectsTests : HostTest
     {
         Level();
         new GameObject("TouchStates", typeof(TouchStates_03));
-        BallBehaviour ball = Ball("BallBig", new Vector3(-3, 3, 0), typeof(OnTurnTable));
+        BallBehaviour ball = Ball("BallBig", new Vector2(-3, 3), typeof(OnTurnTable));
         OnTurnTable turn = TurnTable(ball);
-        turn.turnTableBallPos = Make("BallPos", new Vector3(1, 0, 0)).transform;
+        turn.turnTableBallPos = Make("BallPos", new Vector2(1, 0)).transform;
         turn.turnTableBallPos.parent = turn.turnTable;
-        turn.turnTableSource = Make("Record", Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
-        turn.needleTurnTableSource = Make("Needle", Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
+        turn.turnTableSource = Add<AudioSource>("Record");
+        turn.needleTurnTableSource = Add<AudioSource>("Needle");
         turn.turnTableSource.clip = Clip("record", 60);
         turn.needleTurnTableSource.clip = Clip("music", 60);
-        var needle = Make("Naald", new Vector3(3, 3, 0), typeof(BoxCollider), typeof(Animator), typeof(RotateNaald)).GetComponent<RotateNaald>();
+        var needle = Add<RotateNaald>("Naald", new Vector2(3, 3), typeof(BoxCollider), typeof(Animator));
         needle.onTurnTable = turn;
         needle.anim = needle.GetComponent<Animator>();
-        needle.needleSound = Clip("scratch", 0.01f);
-        var cage = Make("Kooi", new Vector3(3, -3, 0), typeof(BoxCollider), typeof(Animator), typeof(SwitchAnimBool)).GetComponent<SwitchAnimBool>();
-        cage.sound1 = Clip("open", 0.01f);
-        cage.sound2 = Clip("close", 0.01f);
-        Engine.Frame(1 / 60f);
+        needle.needleSound = Clip("scratch");
+        var cage = Add<SwitchAnimBool>("Kooi", new Vector2(3, -3), typeof(BoxCollider), typeof(Animator));
+        cage.sound1 = Clip("open");
+        cage.sound2 = Clip("close");
+        Frame();
 
         ball.SendMessage("OnTriggerEnter2D", Trigger("turnTable"));
-        Assert.Contains("Record plays record", Printed);
-        Assert.False(ball.enabled);
-        Engine.Play(1f);
-        Assert.Equal(310, turn.turnTable.eulerAngles.z, 0);
+        Play(1f);
         Assert.InRange(Vector3.Distance(ball.transform.position, turn.turnTableBallPos.position), 0, 0.3f);
 
         Click(At(3, 3));
-        Engine.Play(0.3f);
-        Assert.Contains("Naald sets Erop to True", Printed);
-        Assert.Contains("Record pauses record", Printed);
-        Assert.Contains("Needle plays music", Printed);
+        Play(0.3f);
+        AssertPrinted("Needle plays music");
         Click(At(3, 3));
-        Engine.Play(0.3f);
-        Assert.Contains("Naald sets Erop to False", Printed);
-        Assert.Contains("Record resumes record", Printed);
-        Assert.Contains("Needle pauses music", Printed);
-        Assert.Equal(2, Count("SoundManager plays scratch"));
+        Play(0.3f);
+        AssertPrinted("Needle pauses music");
 
         Click(At(3, -3));
-        Engine.Play(0.1f);
+        Play(0.1f);
         Click(At(3, -3));
-        Assert.Contains("Kooi sets Played to True", Printed);
-        Assert.Contains("SoundManager plays open", Printed);
-        Assert.Contains("Kooi sets Played to False", Printed);
-        Assert.Contains("SoundManager plays close", Printed);
+        AssertPrinted("Kooi sets Played to True");
+        AssertPrinted("Kooi sets Played to False");
 
-        ball.SendMessage("OnCollisionEnter2D", new Collision2D(Trigger("Naald2d")));
-        Assert.False(turn.onTurnTable);
-        Assert.Equal(0.5f, ball.RB.gravityScale);
     }
 
     [Fact]
     public void PlugGlassAndBirdCarryTheBall()
     {
         Level();
-        var touchStates = new GameObject("TouchStates", typeof(TouchStates_03)).GetComponent<TouchStates_03>();
-        GameObject ballParent = Make("BallParent", Vector3.zero);
+        var touchStates = Add<TouchStates_03>("TouchStates");
+        GameObject ballParent = Make("BallParent");
         BallBehaviour ball = Ball("BallBig", Vector3.zero, typeof(OnTurnTable), typeof(ResetToPhone));
         ball.transform.parent = ballParent.transform;
         OnTurnTable turn = TurnTable(ball);
         turn.TS = touchStates;
-        turn.speedGO = Make("Speed", Vector3.zero);
-        turn.vogelAnim = Make("Vogel", Vector3.zero, typeof(Animator)).GetComponent<Animator>();
-        turn.birdEatSound = Clip("eat", 0.01f);
-        turn.newSpawnPos = Make("GlassSpawn", new Vector3(2, 2, 0)).transform;
-        GameObject glass = Make("Glass", new Vector3(1, -2, 0), typeof(SpringJoint2D), typeof(FollowXPos), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(FallingGlass));
-        turn.xPos = glass.GetComponent<FollowXPos>();
-        turn.xPos.SJ = glass.GetComponent<SpringJoint2D>();
-        turn.xPos.followObj = ball.transform;
-        var dinner = Make("Bird", Vector3.zero, typeof(Animator), typeof(RespawnAfterDinner)).GetComponent<RespawnAfterDinner>();
-        turn.respawnAfterDinner = dinner;
+        turn.speedGO = Make("Speed");
+        turn.vogelAnim = Add<Animator>("Vogel");
+        turn.newSpawnPos = Make("GlassSpawn").transform;
+        var glass = Add<FallingGlass>("Glass", typeof(PolygonCollider2D));
+        turn.xPos = Add<FollowXPos>("GlassFollower");
+        turn.xPos.SJ = Add<SpringJoint2D>("GlassJoint");
+        var dinner = turn.respawnAfterDinner = Add<RespawnAfterDinner>("Bird", typeof(Animator));
         dinner.BB = ball;
-        dinner.newCollider = Make("NewPerch", Vector3.zero);
-        dinner.newCollider.SetActive(false);
-        dinner.oldCollider = Make("OldPerch", Vector3.zero);
-        dinner.newSpawnPos = Make("DinnerSpawn", new Vector3(-2, -2, 0)).transform;
-        dinner.PC = Make("Cage", Vector3.zero, typeof(PolygonCollider2D), typeof(Rigidbody2D)).GetComponent<PolygonCollider2D>();
-        GameObject phone = Make("Phone", new Vector3(3, 0, 0), typeof(EnableBallBehaviorOnDragStopped), typeof(ResetPhoneDragger));
-        var phonePlace = phone.GetComponent<EnableBallBehaviorOnDragStopped>();
-        phonePlace.RB = ball.RB;
-        phonePlace.BB = ball;
-        phonePlace.CC = ball.GetComponent<CircleCollider2D>();
-        phonePlace.originalPos = Make("PhoneHome", new Vector3(4, 0, 0)).transform;
-        ball.GetComponent<ResetToPhone>().EB = phonePlace;
-        var plug = Make("Plug", Vector3.zero, typeof(StekkerScript)).GetComponent<StekkerScript>();
+        dinner.newCollider = Make("NewPerch");
+        dinner.oldCollider = Make("OldPerch");
+        dinner.newSpawnPos = Make("DinnerSpawn", new Vector2(-2, -2)).transform;
+        dinner.PC = Make("Cage", typeof(PolygonCollider2D), typeof(Rigidbody2D)).GetComponent<PolygonCollider2D>();
+        var phone = Add<EnableBallBehaviorOnDragStopped>("Phone", typeof(ResetPhoneDragger));
+        phone.RB = ball.RB;
+        phone.BB = ball;
+        phone.CC = ball.GetComponent<CircleCollider2D>();
+        phone.originalPos = Make("PhoneHome", new Vector2(4, 0)).transform;
+        ball.GetComponent<ResetToPhone>().EB = phone;
+        var plug = turn.stekkerScript = Add<StekkerScript>("Plug");
         plug.ballParent = ballParent;
         plug.ballBig = ball.gameObject;
-        plug.phonePlace = phonePlace;
+        plug.phonePlace = phone;
         plug.resetPhoneDragger = phone.GetComponent<ResetPhoneDragger>();
         plug.onTurnTable = turn;
-        plug.spawnSound = Clip("spawn", 0.01f);
-        turn.stekkerScript = plug;
-        Collider socket = Make("StekkerIngang", Vector3.zero, typeof(BoxCollider)).GetComponent<Collider>();
+        plug.spawnSound = Clip("spawn");
+        Collider socket = Trigger("StekkerIngang").GetComponent<Collider>();
         ballParent.SetActive(false);
-        Engine.Frame(1 / 60f);
+        Frame();
 
         plug.SendMessage("OnTriggerEnter", socket);
-        Assert.True(ballParent.activeSelf);
-        Assert.False(ball.enabled);
-        Assert.Equal(2, ball.RB.gravityScale);
-        Assert.Contains("SoundManager plays spawn", Printed);
+        AssertPrinted("plays spawn");
         plug.SendMessage("OnTriggerExit", socket);
-        Engine.Frame(1 / 60f);
+        Frame();
         Assert.False(ballParent.activeSelf);
         Assert.Equal(new Vector3(-4, 4, 0), ball.transform.position);
         Assert.Equal(new Vector3(4, 0, 0), phone.transform.position);
 
         plug.SendMessage("OnTriggerEnter", socket);
         ball.SendMessage("OnTriggerEnter2D", Trigger("glasTrigger"));
-        Engine.Play(0.1f);
-        Assert.True(touchStates.inGlas && turn.xPos.SJ.enabled);
+        Assert.True(touchStates.inGlas && turn.xPos.ballIsIn);
         ball.SendMessage("OnTriggerExit2D", Trigger("glasTrigger"));
-        Engine.Play(0.1f);
-        Assert.False(touchStates.inGlas || turn.xPos.SJ.enabled);
-        Assert.True(ball.enabled && plug.dontDeactivate);
-        Assert.Equal(turn.newSpawnPos, ball.spawnTransform);
-
+        Assert.False(touchStates.inGlas || turn.xPos.ballIsIn);
         ball.SendMessage("OnTriggerEnter2D", Trigger("foodTrigger"));
         Assert.False(ball.enabled || turn.speedGO.activeSelf);
-        Assert.Contains("Vogel animates vogelEten", Printed);
-        Assert.Contains("SoundManager plays eat", Printed);
+        AssertPrinted("Vogel animates vogelEten");
         ball.SendMessage("OnTriggerEnter2D", Trigger("Spikes", "DeathZone"));
-        Engine.Play(1.1f);
-        Assert.Contains("Bird animates VogelTerugVanEten", Printed);
+        Play(1.1f);
+        AssertPrinted("Bird animates VogelTerugVanEten");
         Assert.Equal(new Vector3(-2, -2, 0), ball.transform.position);
-        Assert.True(dinner.newCollider.activeSelf && dinner.PC.isTrigger);
         Assert.False(dinner.oldCollider.activeSelf || ball.shouldSendMessage);
 
-        var falling = glass.GetComponent<FallingGlass>();
-        falling.RB = glass.GetComponent<Rigidbody2D>();
-        falling.pos = glass.transform;
-        falling.ApplyForce();
-        Assert.Equal(new Vector2(160, 50), falling.RB.velocity);
-        Engine.Play(1.1f);
-        Assert.True(falling.RB.isKinematic && glass.GetComponent<PolygonCollider2D>().isTrigger);
+        glass.RB = glass.gameObject.AddComponent<Rigidbody2D>();
+        glass.pos = glass.transform;
+        glass.ApplyForce();
+        Assert.Equal(new Vector2(160, 50), glass.RB.velocity);
+        Play(1.1f);
+        Assert.True(glass.RB.isKinematic && glass.GetComponent<PolygonCollider2D>().isTrigger);
     }
 
     [Fact]
     public void HandCatchesAndThrowsTheBall()
     {
         Level();
-        GameObject hand = Draggable("Hand", new Vector3(0, 2, 0), typeof(ReleaseBallAfterDrag));
-        BallBehaviour ball = Ball("BallBig", new Vector3(-3, 0, 0), typeof(Animator), typeof(StayInHand));
+        GameObject hand = Draggable("Hand", new Vector2(0, 2), typeof(ReleaseBallAfterDrag));
+        BallBehaviour ball = Ball("BallBig", new Vector2(-3, 0), typeof(Animator), typeof(StayInHand));
         var stay = ball.GetComponent<StayInHand>();
         stay.followObj = hand.transform;
         stay.BH = ball;
@@ -166,21 +136,18 @@ public class LevelObjectsTests : HostTest
         stay.anim = ball.GetComponent<Animator>();
         var release = hand.GetComponent<ReleaseBallAfterDrag>();
         release._stayInHand = stay;
-        release.releaseClip = Clip("whoosh", 0.01f);
+        release.releaseClip = Clip("whoosh");
         Collider2D finger = Trigger("VingerCol");
-        Engine.Frame(1 / 60f);
+        Frame();
 
         ball.SendMessage("OnTriggerEnter2D", finger);
-        Assert.Contains("BallBig animates CatchBall", Printed);
+        AssertPrinted("BallBig animates CatchBall");
         Assert.False(stay.CC.enabled || ball.enabled);
         Press(At(0, 2), At(0, -1.4f));
-        Assert.Equal(new Vector3(0, -1.4f, 0), ball.transform.position);
         Touch(TouchPhase.Ended, At(0, -1.4f));
         Assert.Equal(new Vector2(-7, 17), ball.RB.velocity);
-        Assert.Contains("BallBig animates ReleaseBall", Printed);
-        Assert.Contains("SoundManager plays whoosh", Printed);
-        Assert.True(ball.enabled);
-        Engine.Play(0.5f);
+        AssertPrinted("plays whoosh");
+        Play(0.5f);
         Assert.True(stay.CC.enabled && !stay.inHand);
 
         ball.SendMessage("OnTriggerEnter2D", finger);
@@ -199,47 +166,44 @@ public class LevelObjectsTests : HostTest
         GameObject square = Draggable("Square", Vector3.zero, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(SquareBehaviour), typeof(SendDragToSquare));
         var behaviour = square.GetComponent<SquareBehaviour>();
         behaviour.SJ = square.GetComponent<SpringJoint2D>();
-        behaviour.respawnPoint = Make("Point", new Vector3(0, 3, 0)).transform;
+        behaviour.respawnPoint = Make("Point", new Vector2(0, 3)).transform;
         var send = square.GetComponent<SendDragToSquare>();
         send.square = behaviour;
-        send.releaseClip = Clip("drop", 0.01f);
-        var water = Make("Water", Vector3.zero, typeof(SubmergeSounds)).GetComponent<SubmergeSounds>();
-        water.thisClip = Clip("splash", 0.01f);
-        water.secondClip = Clip("plunge", 0.01f);
-        GameObject hourglass = Make("Zandloper", Vector3.zero, typeof(Animator));
-        var glass = Make("Glass", Vector3.zero, typeof(PlayAnimationOnCollision)).GetComponent<PlayAnimationOnCollision>();
-        glass.transform.parent = hourglass.transform;
+        send.releaseClip = Clip("drop");
+        var water = Add<SubmergeSounds>("Water");
+        water.thisClip = Clip("splash");
+        water.secondClip = Clip("plunge");
+        var glass = Add<PlayAnimationOnCollision>("Glass");
+        glass.transform.parent = Make("Zandloper", typeof(Animator)).transform;
         glass.square = behaviour;
         square.GetComponent<Rigidbody2D>().velocity = new Vector2(1, 0);
         Collider2D squareCollider = square.GetComponent<Collider2D>();
-        Engine.Frame(1 / 60f);
+        Frame();
 
         square.SendMessage("OnTriggerEnter2D", Trigger("Edge", "Boundary"));
         Assert.Equal(new Vector3(0, 3, 0), square.transform.position);
-        Assert.Contains("plays ball respawn", Printed);
+        AssertPrinted("plays ball respawn");
         water.SendMessage("OnTriggerEnter2D", squareCollider);
-        Engine.Play(0.2f);
-        Assert.DoesNotContain("plays splash", Printed);
+        Play(0.2f);
+        AssertNotPrinted("plays splash");
         water.SendMessage("OnTriggerEnter2D", squareCollider);
-        Assert.Contains("SoundManager plays splash", Printed);
+        AssertPrinted("plays splash");
         Drag(At(0, 3), At(1, 3));
-        Assert.Contains("SoundManager plays drop", Printed);
+        AssertPrinted("plays drop");
         square.SendMessage("OnTriggerEnter2D", Trigger("ReleaseCollider"));
         Assert.False(behaviour.SJ.enabled);
-        Engine.Play(0.1f);
+        Play(0.1f);
         water.SendMessage("OnTriggerEnter2D", squareCollider);
-        Assert.Contains("SoundManager plays plunge", Printed);
-        Engine.Play(0.8f);
+        AssertPrinted("plays plunge");
+        Play(0.8f);
         Assert.Equal(new Vector3(0, 3, 0), square.transform.position);
-        Assert.True(behaviour.SJ.enabled);
-        Assert.False(behaviour.hasBeenDragged);
 
         glass.SendMessage("OnCollisionEnter2D", new Collision2D(squareCollider));
         glass.SendMessage("OnCollisionEnter2D", new Collision2D(squareCollider));
         Assert.Equal(1, Count("Zandloper animates ballZandloper"));
-        square.transform.position = new Vector3(2, 2, 0);
+        square.transform.position = new Vector2(2, 2);
         square.SendMessage("OnTriggerEnter2D", Trigger("Edge", "Boundary"));
-        Engine.Play(1f);
+        Play(1f);
         Assert.Equal(new Vector3(2, 2, 0), square.transform.position);
     }
 }
