@@ -114,7 +114,7 @@ public abstract class HostTest : IDisposable
     protected static void Touch(TouchPhase phase, params Vector2[] points)
     {
         var touches = new Touch[points.Length];
-        for (int i = 0; i < points.Length; i++) touches[i] = new Touch { fingerId = i, position = points[i], phase = phase };
+        for (int i = 0; i < points.Length; i++) touches[i] = new Touch { position = points[i], phase = phase };
         Input.SetTouches(touches);
         Frame();
     }

@@ -138,8 +138,8 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static int frameCount { get; private set; }
+        internal static float unscaledTime { get; private set; }
+        internal static int frameCount { get; private set; }
         public static float deltaTime => inFixedStep ? fixedDeltaTime : delta;
 
         internal static void Advance(float seconds)
@@ -159,16 +159,15 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
 
-    public enum KeyCode { None, Escape, R, S }
+    public enum KeyCode { None, Escape, R }
 
     /// <summary>The host sets the input for the next frame; the Down and Up forms hold for one frame.
     /// Touches last one frame, and the first one moves the mouse as the engine does on a phone.</summary>

@@ -120,7 +120,7 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
 
-        public bool activeInHierarchy => activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {

@@ -28,9 +28,9 @@ namespace UnityEngine
         public Transform transform => collider ? collider.transform : null;
     }
 
+    /// <summary>An orthographic camera looking along its forward axis.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5;
         public float aspect => Screen.width / (float)Screen.height;
 
@@ -82,7 +82,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public PhysicsMaterial2D sharedMaterial { get; set; }
 
         internal virtual bool Cast2D(Ray ray, out float distance) => Collider.Cast(transform, ray, 0, 2, out distance);
     }
@@ -169,19 +168,18 @@ namespace UnityEngine
         public Vector3 angularVelocity { get; set; }
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public float mass { get; set; } = 1;
 
         public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
 
-        /// <summary>Changes the velocity by force over mass times the fixed step.</summary>
+        /// <summary>Changes the velocity by force over mass (1) times the fixed step.</summary>
         public void AddForce(Vector3 force)
         {
-            if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime;
+            if (!isKinematic) velocity += force * Time.fixedDeltaTime;
         }
 
         public void AddTorque(Vector3 torque)
         {
-            if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime;
+            if (!isKinematic) angularVelocity += torque * Time.fixedDeltaTime;
         }
     }
 
@@ -191,21 +189,20 @@ namespace UnityEngine
         public float angularVelocity { get; set; }
         public bool isKinematic { get; set; }
         public float gravityScale { get; set; } = 1;
-        public float mass { get; set; } = 1;
         public float angularDrag { get; set; }
         public PhysicsMaterial2D sharedMaterial { get; set; }
 
-        /// <summary>Changes the velocity by force over mass times the fixed step.</summary>
+        /// <summary>Changes the velocity by force over mass (1) times the fixed step.</summary>
         public void AddForce(Vector2 force)
         {
-            if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime;
+            if (!isKinematic) velocity += force * Time.fixedDeltaTime;
         }
 
         public void AddForceAtPosition(Vector2 force, Vector2 position) => AddForce(force);
 
         public void AddTorque(float torque)
         {
-            if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime;
+            if (!isKinematic) angularVelocity += torque * Time.fixedDeltaTime;
         }
     }
 

@@ -58,7 +58,7 @@ namespace UnityEngine
             set => localRotation = _parent ? Quaternion.Inverse(_parent.rotation) * value : value;
         }
 
-        public Vector3 lossyScale => _parent ? Vector3.Scale(_parent.lossyScale, localScale) : localScale;
+        internal Vector3 lossyScale => _parent ? Vector3.Scale(_parent.lossyScale, localScale) : localScale;
 
         public Vector3 eulerAngles
         {
@@ -74,9 +74,9 @@ namespace UnityEngine
 
         public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 local = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(local.x / s.x, local.y / s.y, local.z / s.z);
