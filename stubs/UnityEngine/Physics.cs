@@ -17,14 +17,12 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider ? collider.transform : null;
     }
 
@@ -135,7 +133,7 @@ namespace UnityEngine
                 if (Collider.Cast(c.transform, ray, radius, 3, out float d) && d <= best)
                 {
                     best = d;
-                    hit = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };
+                    hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * d };
                 }
             return hit.collider;
         }
@@ -156,7 +154,7 @@ namespace UnityEngine
                 if (c.Cast2D(ray, out float d) && d <= best)
                 {
                     best = d;
-                    hit = new RaycastHit2D { collider = c, distance = d, point = ray.origin + ray.direction * d };
+                    hit = new RaycastHit2D { collider = c, point = ray.origin + ray.direction * d };
                 }
             return hit;
         }
