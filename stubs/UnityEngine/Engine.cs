@@ -61,16 +61,17 @@ namespace UnityEngine
             for (int i = 0; i < Math.Round(seconds * 60); i++) Frame(1 / 60f);
         }
 
+        // Destroyed objects and components have left these lists already.
         static IEnumerable<MonoBehaviour> Behaviours(bool enabledOnly) => objects.ToArray()
-            .Where(go => go.activeInHierarchy && !go.destroyed)
+            .Where(go => go.activeInHierarchy)
             .SelectMany(go => go.components.OfType<MonoBehaviour>().ToArray())
-            .Where(mb => !mb.destroyed && (mb.enabled || !enabledOnly));
+            .Where(mb => mb.enabled || !enabledOnly);
 
         static void Call(string message)
         {
             foreach (MonoBehaviour mb in Behaviours(true))
             {
-                if (mb.destroyed || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
+                if (!mb.enabled || !mb.gameObject.activeInHierarchy) continue;
                 if (message == "Start")
                 {
                     if (mb.started) continue;
@@ -221,7 +222,6 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            EndFrame();
             buttons.Clear();
             keys.Clear();
             EndFrame();

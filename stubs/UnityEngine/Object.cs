@@ -186,7 +186,7 @@ namespace UnityEngine
         public bool CompareTag(string tag) => this.tag == tag;
 
         public static GameObject Find(string name) =>
-            Engine.objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy && !go.destroyed);
+            Engine.objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
@@ -277,7 +277,7 @@ namespace UnityEngine
         internal void StepCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
-                if (!c.done && Time.frameCount >= c.resumeFrame && Time.time >= c.resumeTime && Alive(this) && gameObject.activeInHierarchy)
+                if (!c.done && Time.frameCount >= c.resumeFrame && Time.time >= c.resumeTime)
                     Step(c);
             coroutines.RemoveAll(c => c.done);
         }
