@@ -71,6 +71,7 @@ public class DragObject : MonoBehaviour
 		gameObjectTodrag[index] = null;
 		draggingMode[index] = false;
 		dragStarted[index] = false;
+		gettingDraggedBool[index] = false;
 	}
 
    	public void AssignTouchPositions(Touch touch , int index)

@@ -251,6 +251,8 @@ public class DragTests : HostTest
         Touch(TouchPhase.Ended, At(2, 0));
         Assert.False(sound.thisLoopSound.isPlaying);
         AssertPrinted("plays clack");
+        Press(At(2, 0), At(1, 0));
+        Assert.True(sound.thisLoopSound.isPlaying);
 
         Press(At(3, 0), At(2, 0));
         AssertPrinted("plays right");
