@@ -115,9 +115,10 @@ public class LevelObjectsTests : HostTest
         Assert.False(dinner.oldCollider.activeSelf || ball.shouldSendMessage);
 
         glass.RB = glass.gameObject.AddComponent<Rigidbody2D>();
-        glass.pos = glass.transform;
+        glass.pos = Make("GlassTop", new Vector2(0, 1)).transform;
         glass.ApplyForce();
         Assert.Equal(new Vector2(160, 50), glass.RB.velocity);
+        Assert.True(glass.RB.angularVelocity < 0);
         Play(1.1f);
         Assert.True(glass.RB.isKinematic && glass.GetComponent<PolygonCollider2D>().isTrigger);
     }

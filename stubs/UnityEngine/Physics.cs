@@ -196,7 +196,13 @@ namespace UnityEngine
             if (!isKinematic) velocity += force * Time.fixedDeltaTime;
         }
 
-        public void AddForceAtPosition(Vector2 force, Vector2 position) => AddForce(force);
+        /// <summary>Also turns the body by the force's torque about its position, in degrees.</summary>
+        public void AddForceAtPosition(Vector2 force, Vector2 position)
+        {
+            AddForce(force);
+            Vector2 arm = position - (Vector2)transform.position;
+            AddTorque((arm.x * force.y - arm.y * force.x) * Mathf.Rad2Deg);
+        }
 
         public void AddTorque(float torque)
         {
