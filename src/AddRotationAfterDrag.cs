@@ -19,6 +19,7 @@ public class AddRotationAfterDrag : MonoBehaviour {
 	public float rotSpeed = 0;
 
 	public AudioClip win;
+	bool done;
 
 	public void DragStarted(){
 		SoundManager.instance.PlayInteractSound();
@@ -28,7 +29,8 @@ public class AddRotationAfterDrag : MonoBehaviour {
 
 		dist = Vector3.Distance (startPos, transform.position);
 		rotSpeed += dist;
-		if (Mathf.Abs (dist) >= 2.5f) {
+		if (Mathf.Abs (dist) >= 2.5f && !done) {
+			done = true;
 			print ("level done");
 
 			StartCoroutine (LoadNextLevel ());
@@ -57,7 +59,7 @@ public class AddRotationAfterDrag : MonoBehaviour {
 	void FixedUpdate () {
 
 		
-		rotCollider.AddTorque (dist * 3000 * Time.fixedDeltaTime);
+		rotCollider.AddTorque (rotSpeed * 3000 * Time.fixedDeltaTime);
 		if (rotSpeed > 0) {
 			rotSpeed += -0.1f * 1;
 		}

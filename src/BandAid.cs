@@ -31,7 +31,7 @@ public class BandAid : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		Vector3 movement = transform.localPosition - lastMovement;
+		Vector3 movement = transform.position - lastMovement;
 		lastMovement = transform.position;
 
 		FramesForDays = -1 * movement.x + movement.y;
@@ -54,7 +54,7 @@ public class BandAid : MonoBehaviour
 		if (shouldLerp)
 		{
 
-			newBandAid.position = Vector3.Lerp(newBandAid.localPosition, bandAidPositionToLerpTo, Time.deltaTime * 9f);
+			newBandAid.localPosition = Vector3.Lerp(newBandAid.localPosition, bandAidPositionToLerpTo, Time.deltaTime * 9f);
 		}
 	}
 

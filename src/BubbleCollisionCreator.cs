@@ -62,7 +62,7 @@ public class BubbleCollisionCreator : MonoBehaviour
         if (topBubbleHit && middleBubbleHit && bottomBubbleHit && notWaiting)
         {
             SoundManager.instance.PlaySingle(createBubble);
-            GameObject go = Instantiate(bubblePrefab, transform.localPosition, Quaternion.identity);
+            GameObject go = Instantiate(bubblePrefab, transform.position, Quaternion.identity);
             go.GetComponent<Animator>().SetBool("GenerateBubble", true);
             // The new bubble eases toward this transform's height until it starts floating.
             go.GetComponent<BubbleLogic>().followObj = transform;

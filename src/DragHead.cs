@@ -108,7 +108,7 @@ public class DragHead : MonoBehaviour
         if (shouldLerp)
         {
             body.position = Vector3.Lerp(body.transform.position, bodyPositionToLerpTo, Time.deltaTime * 10);
-            armIK.localPosition = Vector3.Lerp(armIK.position, armIKPositionToLerpTo, Time.deltaTime * 10);
+            armIK.localPosition = Vector3.Lerp(armIK.localPosition, armIKPositionToLerpTo, Time.deltaTime * 10);
             leftArmRotation.localEulerAngles = Vector3.Lerp(leftArmRotation.localEulerAngles, leftArmRotationToLerpTo, Time.deltaTime * 10);
             rightArmMovement.localPosition = Vector3.Lerp(rightArmMovement.localPosition, headPos, Time.deltaTime * 10);
         }

@@ -27,7 +27,7 @@ public class DragObject : MonoBehaviour
 
 	void Update()
 	{ 	
-		for(int i = 0; i < Input.touches.Length ; i++)
+		for(int i = 0; i < Input.touches.Length && i < gameObjectTodrag.Length ; i++)
 		{
 			Touch touch = Input.touches[i];
 			
@@ -44,9 +44,9 @@ public class DragObject : MonoBehaviour
 	            	break;
 	 
 	         	case TouchPhase.Ended: 
-	            	// DragStopped goes only to an object the touch actually moved; a tap without
-	            	// movement sends nothing.
-	            	if(dragStarted[i])
+	            	// DragStopped goes to the object the touch picked, moved or not; a touch that picked
+	            	// nothing sends nothing.
+	            	if(dragStarted[i] || draggingMode[i])
 					{
 						gameObjectTodrag[i].SendMessage("DragStopped",SendMessageOptions.DontRequireReceiver);
 						draggingMode[i] = false; 
@@ -152,9 +152,9 @@ public class DragObject : MonoBehaviour
 
 	public void CancelDrag()
 	{
-		for(int i = 0; i < Input.touches.Length ; i++)
+		for(int i = 0; i < Input.touches.Length && i < gameObjectTodrag.Length ; i++)
 		{
-			if(dragStarted[i])
+			if(dragStarted[i] || draggingMode[i])
 			{
 				gameObjectTodrag[i].SendMessage("DragStopped",SendMessageOptions.DontRequireReceiver);
 				draggingMode[i] = false; 

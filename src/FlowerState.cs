@@ -26,7 +26,7 @@ public class FlowerState : MonoBehaviour
 				SoundManager.instance.PlaySingle(advance_01);
 			}
 			
-			if(!flowerGrowAudio.isPlaying)
+			if(!flowerGrowAudio.isPlaying && flowerGrowAudio.time == 0)
 			{
 				flowerGrowAudio.Play();
 			}

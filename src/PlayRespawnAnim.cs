@@ -22,6 +22,7 @@ public class PlayRespawnAnim : MonoBehaviour {
         SoundManager.instance.PlayBallRespawn();
         
         print("respawn hier");
+        timeLeft = respawnTime;
         shouldRespawn = false;
         RB.velocity = Vector2.zero;
         RB.angularVelocity = 0;

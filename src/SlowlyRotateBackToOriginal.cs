@@ -16,7 +16,7 @@ public class SlowlyRotateBackToOriginal : MonoBehaviour
     void CheckVelocity()
     {
         float angularVelocity = Mathf.Abs(RB.angularVelocity);
-        if (angularVelocity == 0 && Vector3.Distance(transform.localEulerAngles, originalRotation) > 0.01f)
+        if (angularVelocity == 0 && Quaternion.Angle(transform.localRotation, Quaternion.Euler(originalRotation)) > 0.01f)
         {
             InvokeRepeating("RotateBack", 0, 0.01f);
         }
@@ -25,13 +25,13 @@ public class SlowlyRotateBackToOriginal : MonoBehaviour
     void RotateBack()
     {
         float angularVelocity = Mathf.Abs(RB.angularVelocity);
-        if (Vector3.Distance(transform.localEulerAngles, originalRotation) < 0.01f || angularVelocity != 0)
+        if (Quaternion.Angle(transform.localRotation, Quaternion.Euler(originalRotation)) < 0.01f || angularVelocity != 0)
         {
             CancelInvoke("RotateBack");
         }
         else
         {
-            transform.localEulerAngles = Vector3.Lerp(transform.localEulerAngles, originalRotation, 0.05f);
+            transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(originalRotation), 0.05f);
         }
     }
 }

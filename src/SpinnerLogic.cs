@@ -137,7 +137,7 @@ public class SpinnerLogic : MonoBehaviour
             currentChangerRotNumber = 0;
         }
 
-        for (int i = 0; i < spinColliders.Length; i++)
+        for (int i = 0; i < spinChangeColliders.Length; i++)
         {
             spinChangeColliders[i].SetActive(false);
         }
@@ -185,7 +185,7 @@ public class SpinnerLogic : MonoBehaviour
         {
             if (!isScrolling)
             {
-                if (KubusRB.angularVelocity.x < 1)
+                if (Mathf.Abs(KubusRB.angularVelocity.x) < 1)
                 {
                     needsToRotate = false;
                     SetRotationTest();

@@ -52,6 +52,7 @@ public class SquareBehaviour : MonoBehaviour {
     void Respawn () {
         StartCoroutine(JustSpawned());
         SoundManager.instance.PlayBallRespawn();
+        timeLeft = respawnTime;
         transform.position = respawnPoint.position;
         SJ.enabled = true;
         RB.velocity = Vector2.zero;

@@ -23,8 +23,8 @@ public class TouchStates : MonoBehaviour
     Vector2 firstPressPos;
     Vector2 secondPressPos;
     Vector2 currentSwipe;
-    float minSwipeDistX = Screen.width / 4;
-    float swipeDistanceBase = Screen.width / 90;
+    float minSwipeDistX;
+    float swipeDistanceBase;
     private bool isScrolling;
     private Vector3 lastPos = Vector3.zero;
     private CanvasScaler _canvasScaler;
@@ -45,6 +45,8 @@ public class TouchStates : MonoBehaviour
         float logHeight = actualResolution.y / tempReferenceResolution.y;
 
         dpiScaler = Mathf.Lerp(logWidth, logHeight, _canvasScaler.matchWidthOrHeight);
+        minSwipeDistX = Screen.width / 4;
+        swipeDistanceBase = Screen.width / 90;
 
 
 
@@ -149,6 +151,7 @@ public class TouchStates : MonoBehaviour
             {
                 lastPos = Input.mousePosition;
             }
+            firstPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
             
         }
             if (Input.GetMouseButton(0))
@@ -263,6 +266,10 @@ public class TouchStates : MonoBehaviour
 
             secondPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
             currentSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
+            if (currentSwipe.magnitude < minSwipeDistX)
+            {
+                return;
+            }
 
             currentSwipe.Normalize();
 

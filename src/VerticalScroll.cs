@@ -2,7 +2,7 @@
  * Moves scrollObject vertically as the finger drags, lets it coast after release and springs it
  * back at the edges. Scroll runs for each drag delta: it moves the content at once and stores a
  * boosted size of the delta in extraScrollAmount and its sign in prevAmount. StopScrolling runs on
- * release and turns that stored amount into a target 10 units per point away, then sets isLerping.
+ * release and uses up that stored amount as a target 10 units per point away, then sets isLerping.
  * Update eases toward that target over lerpTime. Both paths tween back to minPos or maxPos over
  * 0.3 s once the content passes either bound by more than extraSpace.
  */
@@ -101,6 +101,7 @@ public class VerticalScroll : MonoBehaviour {
                 moveDistance = extraScrollAmount * 10;
                 endPos = scrollObject.anchoredPosition3D + transform.up * moveDistance;
             }
+            extraScrollAmount = 0;
         }
     }
 

@@ -198,6 +198,7 @@ public class LevelObjectsTests : HostTest
         AssertPrinted("plays plunge");
         Play(0.8f);
         Assert.Equal(new Vector3(0, 3, 0), square.transform.position);
+        Assert.Equal(2, Count("plays ball respawn"));
 
         glass.SendMessage("OnCollisionEnter2D", new Collision2D(squareCollider));
         glass.SendMessage("OnCollisionEnter2D", new Collision2D(squareCollider));

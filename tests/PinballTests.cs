@@ -86,6 +86,9 @@ public class PinballTests : HostTest
         Assert.True(spinner.KubusRB.angularVelocity.x < 0);
         Touch(TouchPhase.Ended, At(0, -0.3f));
         Play(0.6f);
+        Assert.Equal(0, spinner.transform.localEulerAngles.y, 1);
+        spinner.KubusRB.angularVelocity /= 2;
+        Play(0.6f);
         Assert.Equal(180, spinner.transform.localEulerAngles.y, 1);
     }
 
@@ -141,7 +144,10 @@ public class PinballTests : HostTest
         spin.currentLevelId = 5;
         Frame();
         Drag(At(0, 0), At(1, 1));
+        Play(1f);
+        float turn = spin.rotCollider.angularVelocity;
         Play(0.1f);
+        Assert.Equal(turn, spin.rotCollider.angularVelocity);
         AssertNotPrinted("level done");
         Drag(At(1, 1), At(1, 4));
         AssertPrinted("level done");

@@ -57,6 +57,9 @@ public class ReactionTests : HostTest
         beam.GetComponent<Rigidbody2D>().angularVelocity = 0;
         Play(5f);
         Assert.Equal(0, beam.transform.localEulerAngles.z, 1);
+        beam.transform.localEulerAngles = new Vector3(0, 0, -5);
+        Play(1.1f);
+        Assert.InRange(beam.transform.localEulerAngles.z, 355, 360);
     }
 
     static GameObject Hitter(string name, string tag = "Untagged")

@@ -87,6 +87,8 @@ public class SharedPartsTests : HostTest
             AssertPrinted("B " + message);
         }
         AssertNotPrinted("C Drag");
+        Click(At(-0.8f, 1.2f));
+        Assert.Equal(2, Count("A DragStopped"));
     }
 
     [Fact]

@@ -123,6 +123,9 @@ namespace UnityEngine
             return d < 0 ? d + 360 : d;
         }
 
+        public static float Angle(Quaternion a, Quaternion b) =>
+            (float)Math.Acos(Math.Min(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1)) * 2 * Mathf.Rad2Deg;
+
         internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)

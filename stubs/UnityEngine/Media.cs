@@ -20,6 +20,8 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
         public bool isPlaying => clip && pausedAt < 0 && Time.unscaledTime - startedAt < clip.length;
+        /// <summary>Where a playing or paused clip is, in seconds; 0 when stopped or never played.</summary>
+        public float time => pausedAt >= 0 ? pausedAt - startedAt : isPlaying ? Time.unscaledTime - startedAt : 0;
 
         public void Play()
         {
