@@ -63,10 +63,10 @@ public class AddRotationAfterDrag : MonoBehaviour {
 		if (rotSpeed > 0) {
 			rotSpeed += -0.1f * 1;
 		}
-		if (rotSpeed < 0) {
+		else if (rotSpeed < 0) {
 			rotSpeed += 0.1f * 1;
 		}
-		if (Mathf.Abs(rotSpeed) < 0.05f) {
+		if (Mathf.Abs(rotSpeed) <= 0.05f) {
 			rotSpeed = 0;
 		}
 	}

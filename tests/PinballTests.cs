@@ -143,13 +143,13 @@ public class PinballTests : HostTest
         spin.win = Clip("win");
         spin.currentLevelId = 5;
         Frame();
-        Drag(At(0, 0), At(1, 1));
+        Drag(At(0, 0), At(0, 2));
         Play(1f);
         float turn = spin.rotCollider.angularVelocity;
         Play(0.1f);
         Assert.Equal(turn, spin.rotCollider.angularVelocity);
         AssertNotPrinted("level done");
-        Drag(At(1, 1), At(1, 4));
+        Drag(At(0, 2), At(0, 5));
         AssertPrinted("level done");
         AssertPrinted("plays win");
         Play(3.6f);
