@@ -95,7 +95,7 @@ public class TouchStates : MonoBehaviour
 
 
         Ray ray;
-        RaycastHit ilitHit;
+        RaycastHit hit;
 
         if (Input.touchCount < 2)
         {
@@ -109,9 +109,9 @@ public class TouchStates : MonoBehaviour
 
         for (int i = 0; i < Input.touchCount; i++)
         {
-            Touch Ptouch = Input.touches[i];
+            Touch touch = Input.touches[i];
 
-            TouchPhase phase = Ptouch.phase;
+            TouchPhase phase = touch.phase;
             if (phase == TouchPhase.Began)
             {
                 if (Input.touchCount > 0)
@@ -130,10 +130,9 @@ public class TouchStates : MonoBehaviour
                 }
                 else
                 {
-                    if (Physics.Raycast(ray, out ilitHit, 1000f))
+                    if (Physics.Raycast(ray, out hit, 1000f))
                     {
-                        GameObject objHit = ilitHit.collider.gameObject;
-                        MouseDownObj = objHit;
+                        MouseDownObj = hit.collider.gameObject;
                         MouseDownClicks(MouseDownObj);
 
                     }
@@ -172,10 +171,10 @@ public class TouchStates : MonoBehaviour
                         delta = Input.mousePosition - lastPos;
                     }
                     
-                    float yy = delta.y / dpiScaler;
+                    float yDifference = delta.y / dpiScaler;
 
-                    Upscrolling(lastSelected, yy);
-                    if(yy != 0)
+                    Upscrolling(lastSelected, yDifference);
+                    if(yDifference != 0)
                     {
                         isScrolling = true;
                     }
@@ -200,11 +199,11 @@ public class TouchStates : MonoBehaviour
                         delta = Input.mousePosition - lastPos;
                     }
 
-                    float xx = delta.x / dpiScaler;
+                    float xDifference = delta.x / dpiScaler;
 
 
-                    Sidescrolling(lastSelected, xx);
-                    if (xx != 0)
+                    Sidescrolling(lastSelected, xDifference);
+                    if (xDifference != 0)
                     {
                         isScrolling = true;
                     }
@@ -243,9 +242,9 @@ public class TouchStates : MonoBehaviour
                    
                     MouseUpClicks(MouseDownObj);
                    
-                    if (Physics.Raycast(ray, out ilitHit, 1000f))
+                    if (Physics.Raycast(ray, out hit, 1000f))
                     {
-                        GameObject objHit = ilitHit.collider.gameObject;
+                        GameObject objHit = hit.collider.gameObject;
 
                         if(MouseDownObj == objHit)
                         {
