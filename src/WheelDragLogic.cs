@@ -82,12 +82,12 @@ public class WheelDragLogic : MonoBehaviour
 			delta = (dragPosOnPlane - oldVector2);
 			delta.Normalize();
 
-			float xbool = transform.localPosition.x;
-			float ybool = transform.localPosition.y;
+			float localX = transform.localPosition.x;
+			float localY = transform.localPosition.y;
 
 			if (Mathf.Abs(delta.x) > Mathf.Abs(delta.y))
 			{
-				if (ybool > 0)
+				if (localY > 0)
 				{
 					if(delta.x > 0)
 					{
@@ -113,7 +113,7 @@ public class WheelDragLogic : MonoBehaviour
 			}
 			else if (Mathf.Abs(delta.x) < Mathf.Abs(delta.y))
 			{
-					if (xbool > 0)
+					if (localX > 0)
 				{
 					if (delta.y > 0)
 					{
@@ -209,12 +209,12 @@ public class WheelDragLogic : MonoBehaviour
 			inverse.localPosition = Vector3.Lerp(inverse.localPosition, position, Time.deltaTime * 0.5f);
 
 			maanYpos = maanYpos + 0.05f;
-			Vector3 position3 = new Vector3(maan.localPosition.x, maanYpos, maan.localPosition.z);
-			maan.localPosition = Vector3.Lerp(maan.localPosition, position3, Time.deltaTime * 0.5f);
+			Vector3 maanPosition = new Vector3(maan.localPosition.x, maanYpos, maan.localPosition.z);
+			maan.localPosition = Vector3.Lerp(maan.localPosition, maanPosition, Time.deltaTime * 0.5f);
 
 			zonYpos = zonYpos - 0.05f;
-			Vector3 position2 = new Vector3(zon.localPosition.x, zonYpos, zon.localPosition.z);
-			zon.localPosition = Vector3.Lerp(zon.localPosition, position2, Time.deltaTime * 0.5f);
+			Vector3 zonPosition = new Vector3(zon.localPosition.x, zonYpos, zon.localPosition.z);
+			zon.localPosition = Vector3.Lerp(zon.localPosition, zonPosition, Time.deltaTime * 0.5f);
 		}
 	}
 
@@ -235,12 +235,12 @@ public class WheelDragLogic : MonoBehaviour
 			inverse.localPosition = Vector3.Lerp(inverse.localPosition, position, Time.deltaTime * 0.5f);
 
 			maanYpos = maanYpos - 0.04f;
-			Vector3 position3 = new Vector3(maan.localPosition.x, maanYpos, maan.localPosition.z);
-			maan.localPosition = Vector3.Lerp(maan.localPosition, position3, Time.deltaTime * 0.5f);
+			Vector3 maanPosition = new Vector3(maan.localPosition.x, maanYpos, maan.localPosition.z);
+			maan.localPosition = Vector3.Lerp(maan.localPosition, maanPosition, Time.deltaTime * 0.5f);
 
 			zonYpos = zonYpos + 0.04f;
-			Vector3 position2 = new Vector3(zon.localPosition.x, zonYpos, zon.localPosition.z);
-			zon.localPosition = Vector3.Lerp(zon.localPosition, position2, Time.deltaTime * 0.5f);
+			Vector3 zonPosition = new Vector3(zon.localPosition.x, zonYpos, zon.localPosition.z);
+			zon.localPosition = Vector3.Lerp(zon.localPosition, zonPosition, Time.deltaTime * 0.5f);
 		}
 	}
 
