@@ -93,18 +93,18 @@ public class DragHead : MonoBehaviour
 
         Vector3 rotChange = new Vector3(0, 0, change.y * -leftArmRotAmount);
         leftArmRotationToLerpTo += rotChange;
-        float headChangeZ;
+        float headChangeX;
 
         if (belowMid)
         {
-            headChangeZ = transform.position.y.Remap(midPos, minYPos, -.25f, 0);
+            headChangeX = transform.position.y.Remap(midPos, minYPos, -.25f, 0);
         }
         else
         {
-            headChangeZ = transform.position.y.Remap(maxYPos, midPos, 0, -.25f);
+            headChangeX = transform.position.y.Remap(maxYPos, midPos, 0, -.25f);
         }
 
-        Vector3 headPos = new Vector3(headChangeZ, 0, 0);
+        Vector3 headPos = new Vector3(headChangeX, 0, 0);
         if (shouldLerp)
         {
             body.position = Vector3.Lerp(body.transform.position, bodyPositionToLerpTo, Time.deltaTime * 10);

@@ -18,9 +18,9 @@ public class PendelumCollision : MonoBehaviour
     {
         if(other.name == "BallBig")
         {
-            var BH = other.GetComponent<ExtraBallBehaviour_04>();
+            var EBB = other.GetComponent<ExtraBallBehaviour_04>();
             // A ball that is lerping to a bubble passes by without knocking this object down.
-            if(!BH.lerpToBubble)
+            if(!EBB.lerpToBubble)
             {
                 SoundManager.instance.PlaySingle(hitSound);
                 Fall();
