@@ -80,10 +80,10 @@ public class FlipperLogic : MonoBehaviour
         {
             if (checkPointHit)
             {
-                GameObject pie = Instantiate(pieces[2], spawnPoint2.position, Quaternion.identity) as GameObject;
+                GameObject piece = Instantiate(pieces[2], spawnPoint2.position, Quaternion.identity);
                 canCreate = false;
                 StartCoroutine(WaitWithNewPiece());
-                pie.SetActive(true);
+                piece.SetActive(true);
                 speedZone.enabled = true;
                 Block.SetActive(false);
 
@@ -93,8 +93,8 @@ public class FlipperLogic : MonoBehaviour
                 _insideCubeLogic.EnableColliders();
                 canCreate = false;
                 StartCoroutine(WaitWithNewPiece());
-                GameObject pie = Instantiate(pieces[number], spawnPoint.position, Quaternion.identity) as GameObject;
-                pie.SetActive(true);
+                GameObject piece = Instantiate(pieces[number], spawnPoint.position, Quaternion.identity);
+                piece.SetActive(true);
             }
         }
     }
