@@ -14,7 +14,7 @@ public class BalkFollowYPos : MonoBehaviour {
 		yScale = localYPos.Remap (1f, -2f, 0f, .8f);
 
 		for (int i = 0; i < balken.Length; i++) {
-			balken [i].transform.localPosition = new Vector3 (balken [i].transform.localPosition.x, yScale * (float)i + .44f, balken [i].transform.localPosition.z);
+			balken [i].transform.localPosition = new Vector3 (balken [i].transform.localPosition.x, yScale * i + .44f, balken [i].transform.localPosition.z);
 		}
 
 	}

@@ -20,7 +20,7 @@ public class LightRaycast : MonoBehaviour
 	{
 		hit = Physics2D.Raycast(transform.position, transform.TransformDirection(Vector2.up), Mathf.Infinity,ignoreMask);
 		
-		Debug.DrawLine(transform.position, (Vector3)hitPoint, Color.green);
+		Debug.DrawLine(transform.position, hitPoint, Color.green);
 		if(hit.collider !=null)
 		{
 			// When nothing is hit, hitPoint keeps its last value and CheckHit is not called.

@@ -103,7 +103,7 @@ public class PiecesLogic : MonoBehaviour
             RB.angularVelocity = 0;
 
             GameObject deathParticleSystem;
-            deathParticleSystem = Instantiate(dieParticle, transform.position, transform.rotation) as GameObject;
+            deathParticleSystem = Instantiate(dieParticle, transform.position, transform.rotation);
             deathParticleSystem.transform.parent = this.transform;
 
             yield return new WaitForSeconds(.5f);
