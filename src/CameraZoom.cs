@@ -7,16 +7,15 @@ public class CameraZoom : MonoBehaviour
     void Awake()
     {
         _cam = Camera.main;
-        string ascpectRatio = _cam.aspect.ToString();
-        float convertString = float.Parse(ascpectRatio);
+        float aspectRatio = _cam.aspect;
 
-        print(convertString);
+        print(aspectRatio);
 
-        if (convertString > 0.55f)
+        if (aspectRatio > 0.55f)
         {
             _cam.orthographicSize = 9.55f;
         }
-        else if (convertString > 0.48)
+        else if (aspectRatio > 0.48)
         {
             _cam.orthographicSize = 11f;
         }

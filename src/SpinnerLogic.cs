@@ -46,8 +46,7 @@ public class SpinnerLogic : MonoBehaviour
         }
 
         KubusRB.angularVelocity = KubusRB.angularVelocity + new Vector3(yDifference / 30, 0, 0);
-        var totalTorque = KubusRB.angularVelocity;
-        KubusRB.AddTorque(totalTorque);
+        KubusRB.AddTorque(KubusRB.angularVelocity);
 
         if (yDifference > 0)
         {
@@ -222,7 +221,7 @@ public class SpinnerLogic : MonoBehaviour
                 break;
         }
 
-        transform.transform.DOLocalRotateQuaternion(newRot, 0.5f);
+        transform.DOLocalRotateQuaternion(newRot, 0.5f);
     }
 
     void SwitchColliders()
