@@ -7,7 +7,7 @@ public class BandAid : MonoBehaviour
 	public Vector3 bandAidPositionToLerpTo;
 	public bool shouldLerp;
 
-	private Vector3 lastMovement;
+	private Vector3 lastPosition;
 
 	public Animator bandAidAnim;
 
@@ -23,7 +23,7 @@ public class BandAid : MonoBehaviour
 
 	private void Awake()
 	{
-		lastMovement = transform.position;
+		lastPosition = transform.position;
 		bandAidPositionToLerpTo = bandAidAnim.transform.localPosition;
 		bandAidAnim.Play("BandAid", 0, .2f);
 		bandAidAnim.SetFloat("playSpeed", 0f);
@@ -31,8 +31,8 @@ public class BandAid : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		Vector3 movement = transform.position - lastMovement;
-		lastMovement = transform.position;
+		Vector3 movement = transform.position - lastPosition;
+		lastPosition = transform.position;
 
 		FramesForDays = -1 * movement.x + movement.y;
 

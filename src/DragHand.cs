@@ -3,7 +3,7 @@ using DG.Tweening;
 
 public class DragHand : MonoBehaviour
 {
-    Vector3 lastMovement;
+    Vector3 lastPosition;
 
     //rotation hand values;
     public float MaxRot;
@@ -18,7 +18,7 @@ public class DragHand : MonoBehaviour
 
     void Awake()
     {
-        lastMovement = transform.position;
+        lastPosition = transform.position;
         positionToLerpTo = HandIk.localEulerAngles;
     }
 
@@ -29,8 +29,8 @@ public class DragHand : MonoBehaviour
 
     void MoveIKs()
     {
-        Vector3 change = transform.position - lastMovement;
-        lastMovement = transform.position;
+        Vector3 change = transform.position - lastPosition;
+        lastPosition = transform.position;
 
         // rotation move arm
         if (currentDragger)

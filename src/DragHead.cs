@@ -9,7 +9,7 @@ public class DragHead : MonoBehaviour
     [Header(" ==== INCREASE AMOUNTS ==== ")]
     public float armX;
     public float armY;
-    Vector3 lastMovement;
+    Vector3 lastPosition;
     Vector3 headDifference;
 
     [Header(" ==== MIN MAX POS ==== ")]
@@ -43,7 +43,7 @@ public class DragHead : MonoBehaviour
 
     void Awake()
     {
-        lastMovement = transform.position;
+        lastPosition = transform.position;
         bodyPositionToLerpTo = body.position;
         armIKPositionToLerpTo = armIK.localPosition;
         rightArmRotationToLerpTo = rightArmRotation.localEulerAngles;
@@ -79,8 +79,8 @@ public class DragHead : MonoBehaviour
 
     void MoveIKs()
     {
-        Vector3 change = transform.position - lastMovement;
-        lastMovement = transform.position;
+        Vector3 change = transform.position - lastPosition;
+        lastPosition = transform.position;
         Vector3 headChange = new Vector3(change.y * -armX, change.y * armY, 0);
         armIKPositionToLerpTo += headChange;
         bodyPositionToLerpTo += new Vector3(0, change.y, 0);

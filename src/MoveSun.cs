@@ -11,7 +11,7 @@ public class MoveSun : MonoBehaviour
 	public bool shouldLerp;
 	private bool shouldRot;
 
-	private Vector3 lastMovement;
+	private Vector3 lastPosition;
 	private bool firstLoadState = true;
 
 	public Transform sunObject;
@@ -25,7 +25,7 @@ public class MoveSun : MonoBehaviour
 
 	private void Awake()
 	{
-		lastMovement = transform.position;
+		lastPosition = transform.position;
 		SunPositionToLerpTo = sunObject.position;
 		SunRotationToLerpTo = sunObject.localEulerAngles;
 	}
@@ -78,8 +78,8 @@ public class MoveSun : MonoBehaviour
 
 	private void MoveSunUpdate()
 	{
-		Vector3 movement = transform.position - lastMovement;
-		lastMovement = transform.position;
+		Vector3 movement = transform.position - lastPosition;
+		lastPosition = transform.position;
 
 
 		SunPositionToLerpTo = SunPositionToLerpTo + new Vector3(movement.x, 0f, 0f);
