@@ -91,10 +91,10 @@ public class SoundManager : MonoBehaviour
         ballBumpClips[1] = Resources.Load("Sound/GeneralGameplay/ball_impact_02") as AudioClip;
     }
 
-    private int CalculateRandomSound(AudioClip[] theseClips, int inputInt)
+    private int CalculateRandomSound(AudioClip[] theseClips, int previousClip)
     {
         int newClip = Random.Range(0, theseClips.Length);
-        if (newClip == inputInt)
+        if (newClip == previousClip)
         {
             if (newClip == 0)
             {
